@@ -232,6 +232,7 @@ public class PlayerControler : MonoBehaviour
 	{
 		// A revive moves the player 100 along the path and grants 5 seconds of invincibility.
 		fCurrentDistanceOnPath = 100f;
+		_GameController._GameState._IsDie = false;
 		ActiveUndie(true);
 		setEvict(false);
 		RunPlayer();

@@ -1,0 +1,4 @@
+public class GameState {
+	public bool _GameActive;
+	public bool _IsDie;
+}
