@@ -42,7 +42,7 @@ public static class Program {
 			case "set":
 				string[] member = words[1].Split('.');
 				Type type = typeof(PlayerControler).Assembly.GetType(member[0]) ?? throw new ArgumentException("no class " + member[0]);
-				object target = type.IsAbstract ? null : UnityEngine.Object.FindObjectOfType(type);
+				object target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(component => component.GetType() == type);
 				if(words[0] == "set"){
 					FieldInfo field = type.GetField(member[1]) ?? throw new ArgumentException("no field " + words[1]);
 					field.SetValue(target, Parse(words[2], field.FieldType));

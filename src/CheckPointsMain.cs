@@ -21,14 +21,16 @@ public class CheckPointsMain : MonoBehaviour {
 
 	public float SetNextMidPointandRotation(float distance, float forwardSpeed){
 		distance += forwardSpeed;
-		while(_CurrentIndex < _CheckPoints.Length - 2 && distance > getStretch().magnitude){
-			distance -= getStretch().magnitude;
+		float length = getStretch().magnitude;
+		while(_CurrentIndex < _CheckPoints.Length - 2 && distance > length){
+			distance -= length;
 			_CurrentIndex++;
+			length = getStretch().magnitude;
 		}
 		// At the end of the last stretch the runner stays there.
-		distance = Mathf.Min(distance, getStretch().magnitude);
+		distance = Mathf.Min(distance, length);
 
-		Vector3 point = _CheckPoints[_CurrentIndex].position + getCurrentDirection() * distance;
+		Vector3 point = _CheckPoints[_CurrentIndex].position + getStretch() * (distance / length);
 		_CurrentMidPoint = new Vector2(point.x, point.z);
 		return distance;
 	}
@@ -38,7 +40,8 @@ public class CheckPointsMain : MonoBehaviour {
 	}
 
 	public Vector3 getCurrentDirection(){
-		return getStretch() / getStretch().magnitude;
+		Vector3 stretch = getStretch();
+		return stretch / stretch.magnitude;
 	}
 
 	public float getCurrentAngle(){

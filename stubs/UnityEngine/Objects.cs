@@ -18,10 +18,6 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		public static Object FindObjectOfType(Type type){
-			return Host.Components().FirstOrDefault(type.IsInstanceOfType);
-		}
-
 		public static T[] FindObjectsOfType<T>(){
 			return Host.Components().OfType<T>().ToArray();
 		}
