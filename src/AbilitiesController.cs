@@ -38,7 +38,7 @@ public class AbilitiesController : MonoBehaviour {
 				// The level check must come first: it keeps the price index in range, and a maxed
 				// ability is never flagged. Prices are '*'-separated, one per level, so the entry
 				// at the current level is the next upgrade's cost.
-				if(Data._ValueAbilities[i] < 5 && int.Parse(Str[Data._ValueAbilities[i]]) < Data._CoinAll){
+				if(Data._ValueAbilities[i] < 5 && int.Parse(Str[Data._ValueAbilities[i]]) <= Data._CoinAll){
 					_listImgBtnNew[i].SetActive(true);
 				}
 				else{

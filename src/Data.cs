@@ -26,11 +26,11 @@ public static class Data {
 		PlayerPrefs.Save();
 	}
 
-	// Counts the abilities whose next level costs less than the coins, as LoadNew flags them.
+	// Counts the abilities whose next level the coins can pay for, as LoadNew flags them.
 	public static void LoadNumNew(){
 		_SumAbititi = 0;
 		for(int i = 0; i < _ValueAbilities.Length; i++){
-			if(_ValueAbilities[i] < 5 && int.Parse(_PriceAbilities[i].Split('*')[_ValueAbilities[i]]) < _CoinAll)
+			if(_ValueAbilities[i] < 5 && int.Parse(_PriceAbilities[i].Split('*')[_ValueAbilities[i]]) <= _CoinAll)
 				_SumAbititi++;
 		}
 	}
