@@ -237,7 +237,8 @@ public class PlayerControler : MonoBehaviour
 		setEvict(false);
 		RunPlayer();
 		gameObject.GetComponentInChildren<Animator>().Play("Empty");
-		StartCoroutine(waitDeactivateUndie(5));
+		StopCoroutine("waitDeactivateUndie");
+		StartCoroutine("waitDeactivateUndie", 5f);
 	}
 
 	void Update()
@@ -892,7 +893,7 @@ public class PlayerControler : MonoBehaviour
 			StopCoroutine("waitDeactivateUndie");
 			// The end of flight grants 5 seconds of invincibility.
 			ActiveUndie(true);
-			StartCoroutine(waitDeactivateUndie(5));
+			StartCoroutine("waitDeactivateUndie", 5f);
 		}
 		_Fly.SetActive(isShow);
 	}

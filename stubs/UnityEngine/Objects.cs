@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine, not the engine: objects, components, the transform tree and
 // coroutines, only as far as the project's scripts call them.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -129,11 +128,21 @@ namespace UnityEngine {
 
 		// Runs up to the first yield; the frame loop resumes it when it is due.
 		public void StartCoroutine(IEnumerator routine){
-			Routine running = new Routine { owner = this, body = routine };
+			StartCoroutine(routine, null);
+		}
+
+		public void StartCoroutine(string methodName, object value){
+			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			StartCoroutine((IEnumerator)method.Invoke(this, new[] { value }), methodName);
+		}
+
+		private void StartCoroutine(IEnumerator routine, string methodName){
+			Routine running = new Routine { owner = this, body = routine, method = methodName };
 			Host.routines.Add(running);
 			running.Step();
 		}
 
+		// As in the engine, stops only the coroutines started by that name.
 		public void StopCoroutine(string methodName){
 			foreach(Routine routine in Host.routines)
 				if(routine.owner == this && routine.method == methodName) routine.done = true;
@@ -153,11 +162,8 @@ namespace UnityEngine {
 		public IEnumerator body;
 		public float due;
 		public bool done;
-
-		// A compiled iterator's class is named "<Method>d__N".
-		public string method {
-			get { string type = body.GetType().Name; return type.Substring(1, Math.Max(0, type.IndexOf('>') - 1)); }
-		}
+		// The method's name when started by name, else null.
+		public string method;
 
 		public void Step(){
 			if(done || !body.MoveNext())
