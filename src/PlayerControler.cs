@@ -487,7 +487,7 @@ public class PlayerControler : MonoBehaviour
 
 			RunPlayer();
 			Vector3 pos = new Vector3(transform.position.x + 10, fContactPointY - 3, transform.position.z);
-			Instantiate(_EffectDuck, pos, Quaternion.EulerAngles(90, 0, 0));
+			Instantiate(_EffectDuck, pos, Quaternion.Euler(90, 0, 0));
 		}
 	}
     #region SwipeMovementControl
