@@ -30,10 +30,10 @@ public class PlayerControler : MonoBehaviour
 
 	private Transform tPlayerSidesCollider;
 	private Transform tFrontCollider;
-	private Vector3 v3BNCDefaultScale;
-	private Vector3 v3BFCDefaultScale;
+	private Vector3 v3FrontColliderDefaultScale;
+	private Vector3 v3SidesColliderDefaultScale;
 	private Transform tBlobShadowPlane;
-	private float tCurrentAngle;
+	private float fCurrentAngle;
 
 	private CheckPointsMain hCheckPointsMain;
 
@@ -92,7 +92,7 @@ public class PlayerControler : MonoBehaviour
 	private SwipeControls.SwipeDirection directionQueue;
 
 	private SwipeControls swipeLogic;
-	#region culos
+	#region Run state and references
 	public float _DistanceForward;
 	public float _DistanceForwardMax = 15f;
 	public float _SpeedFoward = 1;
@@ -130,8 +130,8 @@ public class PlayerControler : MonoBehaviour
 		tBlobShadowPlane = gameObject.transform.Find("BlobShadowPlane");
 		tPlayerSidesCollider = GameObject.Find("PlayerSidesCollider").transform;
 		tFrontCollider = GameObject.Find("PlayerFrontCollider").transform;
-		v3BNCDefaultScale = tFrontCollider.localScale;
-		v3BFCDefaultScale = tPlayerSidesCollider.localScale;
+		v3FrontColliderDefaultScale = tFrontCollider.localScale;
+		v3SidesColliderDefaultScale = tPlayerSidesCollider.localScale;
 		hCheckPointsMain = CheckPointsMain.instance;
 		fCurrentWalkSpeed = fStartingWalkSpeed;
 		fTempWalkSpeed = fStartingWalkSpeed;
@@ -359,8 +359,8 @@ public class PlayerControler : MonoBehaviour
 				_SoundObstruct.PlayTream(true);
 		}
 
-		tCurrentAngle = hCheckPointsMain.getCurrentAngle();
-		tPlayerRotation.localEulerAngles = Helper.SetTranformY(tPlayerRotation.localEulerAngles, -tCurrentAngle);
+		fCurrentAngle = hCheckPointsMain.getCurrentAngle();
+		tPlayerRotation.localEulerAngles = Helper.SetTranformY(tPlayerRotation.localEulerAngles, -fCurrentAngle);
 
 		fCurrentDistanceOnPath = hCheckPointsMain.SetNextMidPointandRotation(fCurrentDistanceOnPath, fCurrentForwardSpeed);
 
@@ -633,8 +633,8 @@ public class PlayerControler : MonoBehaviour
 			tBlobShadowPlane.localPosition = new Vector3(0, tBlobShadowPlane.localPosition.y, tBlobShadowPlane.localPosition.z);
 			bInDuck = false;
 			_Duck.SetActive(false);
-			tFrontCollider.localScale = v3BNCDefaultScale;
-			tPlayerSidesCollider.localScale = v3BFCDefaultScale;
+			tFrontCollider.localScale = v3FrontColliderDefaultScale;
+			tPlayerSidesCollider.localScale = v3SidesColliderDefaultScale;
 
 			if (bDiveFlag || _IsFly)
 				return;
@@ -668,8 +668,8 @@ public class PlayerControler : MonoBehaviour
 		aPlayer[nameAni].speed = nameAni == "Duck2" ? .5f : 1f;
 		aPlayer.CrossFade(nameAni, 0.1f);
 		_Duck.SetActive(true);
-		tFrontCollider.localScale = v3BNCDefaultScale / 2f;
-		tPlayerSidesCollider.localScale = v3BFCDefaultScale / 2f;
+		tFrontCollider.localScale = v3FrontColliderDefaultScale / 2f;
+		tPlayerSidesCollider.localScale = v3SidesColliderDefaultScale / 2f;
 	}
 
 	public void TripPlayer()
@@ -863,7 +863,7 @@ public class PlayerControler : MonoBehaviour
 	public void ActiveFly(bool isShow)
 	{
 		// The Animator is looked up on this object's children.
-		Animator aEnemy = gameObject.GetComponentInChildren<Animator>();
+		Animator playerAnimator = gameObject.GetComponentInChildren<Animator>();
 		if (isShow)
 		{
 			_Fly.SetActive(true);
@@ -879,16 +879,16 @@ public class PlayerControler : MonoBehaviour
 			anim.Play("flyAngle");
 			anim["flyAngle"].speed = 1;
 			
-			aEnemy.Rebind();
-			aEnemy.Play("FlyPlayer");
-			aEnemy.speed = 0.5f;
+			playerAnimator.Rebind();
+			playerAnimator.Play("FlyPlayer");
+			playerAnimator.speed = 0.5f;
 		}
 		else
 		{
 			RunPlayer();
 			_IsFly = false;
 
-			aEnemy.Play("Empty");
+			playerAnimator.Play("Empty");
 			fCurrentWalkSpeed = fTempWalkSpeed;
 			StopCoroutine("waitDeactivateUndie");
 			// The end of flight grants 5 seconds of invincibility.
@@ -931,7 +931,7 @@ public class PlayerControler : MonoBehaviour
 
 	public float getCurrentPlayerRotation()
 	{
-		return tCurrentAngle;
+		return fCurrentAngle;
 	}
 
     #endregion
