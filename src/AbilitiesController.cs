@@ -20,8 +20,7 @@ public class AbilitiesController : MonoBehaviour {
 	}
 
 	public void LoadNew(){
-		PanelMenuController PC = PanelMenuController.instance;
-		if(PC._IsShowNew){
+		if(PanelMenuController.instance._IsShowNew){
 			if(Data._SumAbititi > 0){
 				_imgNew[0].SetActive(true);
 				_imgNew[1].SetActive(true);
@@ -131,8 +130,7 @@ public class AbilitiesController : MonoBehaviour {
 		
 		Data.SaveAbilities();
 
-		PannelStoreStateManager PStore = GameObject.Find("PanelStoreState").GetComponent<PannelStoreStateManager>();
-		PStore.setlbCoin(Data._CoinAll);
+		GameObject.Find("PanelStoreState").GetComponent<PannelStoreStateManager>().setlbCoin(Data._CoinAll);
 		Data.SaveMoney();
 		
 		// Str is indexed again with the new level to show the next price, or blank at level 5.

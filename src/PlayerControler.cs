@@ -333,10 +333,8 @@ public class PlayerControler : MonoBehaviour
 		// Being evicted restarts the chaser's timer and clears active power-ups.
 		if (isEvict)
 		{
-			var ctrlEnemy = EnemyController.instance;
-			ctrlEnemy.setChaseTimeStart();
-			PowerupsMainController scriptPower = PowerupsMainController.instance;
-			scriptPower.ResetPower();
+			EnemyController.instance.setChaseTimeStart();
+			PowerupsMainController.instance.ResetPower();
 		}
 
 	}
@@ -414,14 +412,14 @@ public class PlayerControler : MonoBehaviour
 	private RaycastHit hitLayerObstruct()
 	{
 		RaycastHit hitLayerObstruct;
-		bool check = Physics.Linecast(hitInfo.point, new Vector3(hitInfo.point.x + 300f, hitInfo.point.y, hitInfo.point.z), out hitLayerObstruct, _LayerObstruct);
+		Physics.Linecast(hitInfo.point, new Vector3(hitInfo.point.x + 300f, hitInfo.point.y, hitInfo.point.z), out hitLayerObstruct, _LayerObstruct);
 		return hitLayerObstruct;
 	}
 
 	private RaycastHit hitLayerNodeDie()
 	{
 		RaycastHit hitLayerNodeDie;
-		bool check = Physics.Linecast(hitInfo.point, new Vector3(hitInfo.point.x + 300f, hitInfo.point.y, hitInfo.point.z), out hitLayerNodeDie, _LayerNodeDie);
+		Physics.Linecast(hitInfo.point, new Vector3(hitInfo.point.x + 300f, hitInfo.point.y, hitInfo.point.z), out hitLayerNodeDie, _LayerNodeDie);
 		return hitLayerNodeDie;
 	}
 
@@ -772,7 +770,6 @@ public class PlayerControler : MonoBehaviour
 
 			fHorizontalDistance = Mathf.Lerp(fHorizontalDistance, -iStrafeDirection * 40f, 0.05f * fCurrentForwardSpeed);
 
-			float fHorizontalDistance1 = Mathf.Clamp(fHorizontalDistance, -_DistanceForward, _DistanceForward);
 			Vector2 vPosition = (hCheckPointsMain.getCurrentMidPoint() + (perpendicularDirection * fHorizontalDistance));
 
 			return new Vector3(vPosition.x, tPlayerRotation.position.y, vPosition.y);
