@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 1 to 12: the example's scene, started from GameController's Start, driven frame by frame.
+// The runner on the example's scene, started from GameController's Start, driven frame by frame.
 public class RunnerTests {
 
 	private readonly PlayerControler runner;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 13 to 15: the store's pages on the example's scene, from empty saved data.
+// The store's pages on the example's scene, from empty saved data.
 public class StoreTests {
 
 	private readonly AbilitiesController abilities;
